@@ -169,7 +169,7 @@ public class GameLogicStart : BaseGameLogic
 
         while(playSettings.HasPreGameBooster(GameItem.Type.Award10))
         {
-            int count = playSettings.GetTypeCount(GameItem.Type.Award8);
+            int count = playSettings.GetTypeCount(GameItem.Type.Award10);
             playSettings.RemovePreGameBooster(GameItem.Type.Award10);
             
             yield return StartCoroutine(AwardCorountine(10 * count));

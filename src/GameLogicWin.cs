@@ -280,8 +280,7 @@ public class GameLogicWin : BaseGameLogic
 		
 		m_playScene.m_gameLevel.DestroyAllBubbles();
 
-		GameAnalyticsManager analMsg = GameAnalyticsManager.Instance;
-		analMsg.PassLevel(playSceneSettings.m_levelName);
+		GameAnalyticsManager.Instance.PassLevel(playSceneSettings.m_levelName);
 
 		// finished post-processing!
 		

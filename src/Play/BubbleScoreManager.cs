@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolneDex.Bubble.Play
+{
+public class BubbleScoreManager : MonoBehaviour
+{
+    public int m_score;
+}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolneDex.Bubble.Play
+{
+public class EnvCollider : MonoBehaviour
+{
+    public bool enableCollision;
+}
+}

@@ -1,0 +1,4 @@
+namespace SolneDex.Bubble.Play.Event
+{
+public class OnGameExitEvent { }
+}

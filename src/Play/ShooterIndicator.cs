@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SolneDex.Bubble.Play
+{
+public class ShooterIndicator : MonoBehaviour
+{
+    public bool m_longerIndicator;
+}
+}
