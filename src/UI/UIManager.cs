@@ -13,7 +13,7 @@ public class UIManager : Singleton<UIManager>
 
     public UIPopup ShowPopup(UIPopupNameType type)
     {
-        if (m_popups.TryGetValue(type, out UIPopup earlier)) UnityEngine.Object.Destroy(earlier.gameObject);
+        if (m_popups.TryGetValue(type, out UIPopup earlier) && earlier != null) UnityEngine.Object.Destroy(earlier.gameObject);
 
         Type popupClass = type switch
         {
