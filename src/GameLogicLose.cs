@@ -247,8 +247,6 @@ public class GameLogicLose : BaseGameLogic
 		AudioManager audioManager = AudioManager.Instance;
 		audioManager.StopMusic();	// stop music
 
-		int lastUnlockedLevel = LevelManager.Instance.m_lastUnlockLevelName;
-
 
 		bool noAd = false;
 		bool forcedNoAd = noAd;
@@ -273,8 +271,6 @@ public class GameLogicLose : BaseGameLogic
 
 		_quitLevel = false;
 		_retryLevel = false;
-
-		Camera camera = GamePlayScene.Instance.mainCamera;
 
 		if(forcedNoAd == false) isSimpleDialog = advMsg.NeedShowNativeAd(isOverTimes);
 		

@@ -92,8 +92,6 @@ public class GameLogicStart : BaseGameLogic
     
     IEnumerator ShowFullScreenDim()
     {
-        GamePlayScene m_playScene = GamePlayScene.Instance;
-
         Transform objectRootTr = ObjectExtension.FindObjectOfTypeInCache<GameEnv>(this).m_objectRootTr;
 
         AlphaPlane alphaPlane = m_playScene.m_prefabFactory.CreateEntity<AlphaPlane>(PrefabName.AlphaPlane);

@@ -193,8 +193,6 @@ public class GameLogicWin : BaseGameLogic
 			GameDataManager.Instance.SetInt(GameDataManager.Keys.LastShowAdPlayCount, curPlayCount);
 		}
 
-		Camera camera = GamePlayScene.Instance.mainCamera;
-       
 		if(forcedNoAd == false) isSimpleDialog = advMsg.NeedShowNativeAd(isOverTimes);
 
 		// get prefs
@@ -235,8 +233,7 @@ public class GameLogicWin : BaseGameLogic
 					UIManager.Instance.HidePopup(UIPopupNameType.HaveFun);
 					
 					// set video supplement as rate
-					Player player1 = Player.Instance;
-					player1.RecordUserRatedLevel(playSceneSettings.m_levelName);	// must be called on play ui loaded
+					player.RecordUserRatedLevel(playSceneSettings.m_levelName);	// must be called on play ui loaded
 					
 					// set ad free
 					advMsg.SetResumeAdOffNextTime();

@@ -14,7 +14,6 @@ public class GamePlayScene : CachedMonoBehavior<GamePlayScene>
     public EnvCollider envCollider;
     public BubbleFountain bubbleFountain;
     public GamePlayUIManager m_guiManager;
-    public Camera mainCamera;
     public GameMode m_gameMode;
     public GameFactory m_prefabFactory;
 
@@ -34,7 +33,7 @@ public class GamePlayScene : CachedMonoBehavior<GamePlayScene>
         AddChild<ShooterIndicator>();
         AddChild<BubbleScoreManager>();
         m_guiManager = AddChild<GamePlayUIManager>();
-        mainCamera = m_guiManager.m_gameCamera = m_guiManager.gameObject.AddComponent<Camera>();
+        m_guiManager.m_gameCamera = m_guiManager.gameObject.AddComponent<Camera>();
         AddChild<GameState>();
         AddChild<MainCharacter>();
         m_gameMode = m_gameLevel.m_isHitLevel ? AddChild<HitGameMode>() : AddChild<GameMode>();
