@@ -66,7 +66,7 @@ public class GameLogicLose : BaseGameLogic
 
 	private bool IsFromMenu()
 	{
-		if(m_args != null && (m_args["from"] is string) && (m_args["from"] as string) == "menu")
+		if(m_args != null && (m_args["from"] as string) == "menu")
 		{
 			return true;
 		}
@@ -126,7 +126,7 @@ public class GameLogicLose : BaseGameLogic
 			UIManager.Instance.HidePopup(UIPopupNameType.FreeVideoSupplement); // don't animate out
 
 			// consume gold, add bubble
-			SaleItemInfo.Item item = ResourceManager.Instance.m_saleItemInfo.GetItemByGameItemType(GameItem.Type.ReliveCoin, SolneDex.Bubble.Data.SaleItemInfo.SaleAt.InGame); 
+			SaleItemInfo.Item item = ResourceManager.Instance.m_saleItemInfo.GetItemByGameItemType(GameItem.Type.ReliveCoin, SaleItemInfo.SaleAt.InGame); 
 			if(item != null)
 			{
 				Player.Instance.m_inventory.ConsumeItem(GameItem.Type.Coin, item.m_coin);

@@ -181,7 +181,7 @@ public class GameLogicStart : BaseGameLogic
             yield return StartCoroutine(AwardCorountine(8 * count));
         }
 
-        ObjectExtension.FindObjectOfTypeInCache<ShooterIndicator>(this).m_longerIndicator = playSettings.HasPreGameBooster(GameItem.Type.AimingLine) ? true : false;
+        ObjectExtension.FindObjectOfTypeInCache<ShooterIndicator>(this).m_longerIndicator = playSettings.HasPreGameBooster(GameItem.Type.AimingLine);
         playSettings.RemovePreGameBooster(GameItem.Type.AimingLine);
 
         m_playScene.m_gameEnv.EnableCollision = true;
@@ -192,10 +192,9 @@ public class GameLogicStart : BaseGameLogic
 
 		boosterBarManager.ShowAllBoosterBar();
         
-        if(m_gameMode is HitGameMode)
+        if(m_gameMode is HitGameMode hitGameMode)
         {
-            HitGameMode homeGameMode = m_gameMode as HitGameMode;
-            homeGameMode.m_dragonController.SpawnDragon();
+            hitGameMode.m_dragonController.SpawnDragon();
         }
 
         if(m_alphaPlane != null)
