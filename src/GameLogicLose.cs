@@ -53,7 +53,7 @@ public class GameLogicLose : BaseGameLogic
 		base.OnStart();
 	}
 
-	protected override void OnFinish(bool m)
+	protected override void OnFinish(bool isCompleted)
 	{
 		// unlock
 		ShootLogic.BlockReasonType type = ShootLogic.BlockReasonType.Lose;
@@ -61,7 +61,7 @@ public class GameLogicLose : BaseGameLogic
 		ShootLogic sl = ObjectExtension.FindObjectOfTypeInCache<GameMode>(this).m_logicManager.m_shootLogic;
 		sl.UnBlock(type);
 
-		base.OnFinish(m);
+		base.OnFinish(isCompleted);
 	}
 
 	private bool IsFromMenu()

@@ -10,7 +10,7 @@ public abstract class BaseGameLogic : MonoBehaviour
 
     protected virtual void Start() { m_gameLevel = GamePlayScene.Instance.m_gameLevel; }
     protected virtual void OnStart() { }
-    protected virtual void OnFinish(bool m) { }
+    protected virtual void OnFinish(bool isCompleted) { }
     protected abstract IEnumerator LogicCoroutine();
 
     public void StartLogic(Hashtable args)
