@@ -75,8 +75,8 @@ public class GameLogicLose : BaseGameLogic
 
 	IEnumerator ShowRateSupplementDialog()
 	{
-		AdvertisementManager advMsg = AdvertisementManager.Instance;
-		advMsg.NativeAdHide();
+		AdvertisementManager advManager = AdvertisementManager.Instance;
+		advManager.NativeAdHide();
 
 		PlaySceneSettings playSceneSettings = ObjectExtension.FindObjectOfTypeInCache<PlaySceneSettings>(this);
 
@@ -172,7 +172,7 @@ public class GameLogicLose : BaseGameLogic
 
 		// start check ad
 
-		AdvertisementManager advMsg = AdvertisementManager.Instance;
+		AdvertisementManager advManager = AdvertisementManager.Instance;
 		Player player = Player.Instance;
 
 		bool isFromMenu = IsFromMenu();
@@ -228,8 +228,8 @@ public class GameLogicLose : BaseGameLogic
 
 		
 
-		GameAnalyticsManager analMsg = GameAnalyticsManager.Instance;
-		analMsg.FailLevel(PlaySceneSettings.Instance.m_levelName);
+		GameAnalyticsManager analyticsManager = GameAnalyticsManager.Instance;
+		analyticsManager.FailLevel(PlaySceneSettings.Instance.m_levelName);
 		
 		// update level info
 		LevelManager levelManager = LevelManager.Instance;
@@ -263,7 +263,7 @@ public class GameLogicLose : BaseGameLogic
 			
 
 			Debug.Log("Show Ad");
-			advMsg.ShowGameAd(0, AdvertisementManager.NgsType.FAIL);
+			advManager.ShowGameAd(0, AdvertisementManager.NgsType.FAIL);
 
 
 			GameDataManager.Instance.SetInt(GameDataManager.Keys.LastShowAdPlayCount, curPlayCount);
@@ -272,7 +272,7 @@ public class GameLogicLose : BaseGameLogic
 		_quitLevel = false;
 		_retryLevel = false;
 
-		if(forcedNoAd == false) isSimpleDialog = advMsg.NeedShowNativeAd(isOverTimes);
+		if(forcedNoAd == false) isSimpleDialog = advManager.NeedShowNativeAd(isOverTimes);
 		
 		bool isDoubleReward = playSceneSettings.HasPreGameBooster(GameItem.Type.DoubleCoins);
 		int rewardCoins = DoubleCoinHelper.GetFailRewardCoins(score, isDoubleReward);
@@ -306,11 +306,11 @@ public class GameLogicLose : BaseGameLogic
 		if(!noAd)
 		{
 			yield return new WaitForSeconds(0.5f);
-			advMsg.ShowGameAd(1, AdvertisementManager.NgsType.FAIL);
+			advManager.ShowGameAd(1, AdvertisementManager.NgsType.FAIL);
 
 			if(isSimpleDialog == false)
 			{
-				advMsg.ShowBanner();
+				advManager.ShowBanner();
 			}
 		}
 	

@@ -177,7 +177,7 @@ public class GameLogicWin : BaseGameLogic
 		bool forcedNoAd = noAd;
 		bool isOverTimes = false;
 		bool isSimpleDialog = false;
-		AdvertisementManager advMsg = AdvertisementManager.Instance;
+		AdvertisementManager advManager = AdvertisementManager.Instance;
 		if(noAd == false)
 		{
 			bool has3Win = player.m_combatHistory.HasContinueResult(CombatHistory.ResultType.Victory,3, CombatHistory.ResultType.Surrent);
@@ -188,12 +188,12 @@ public class GameLogicWin : BaseGameLogic
 			Debug.LogFormat("last count={0}, cur count={1}", lastPlayCount, curPlayCount);
 			
 			Debug.Log("Show Ad");
-			advMsg.ShowGameAd(0, AdvertisementManager.NgsType.SUCCESS);
+			advManager.ShowGameAd(0, AdvertisementManager.NgsType.SUCCESS);
 			
 			GameDataManager.Instance.SetInt(GameDataManager.Keys.LastShowAdPlayCount, curPlayCount);
 		}
 
-		if(forcedNoAd == false) isSimpleDialog = advMsg.NeedShowNativeAd(isOverTimes);
+		if(forcedNoAd == false) isSimpleDialog = advManager.NeedShowNativeAd(isOverTimes);
 
 		// get prefs
 		bool isDoubleReward = playSceneSettings.HasPreGameBooster(GameItem.Type.DoubleCoins);
@@ -211,8 +211,8 @@ public class GameLogicWin : BaseGameLogic
 			inventory.AddItem(GameItem.Type.Coin, rewardCoins);
 		
 			// analytics
-			GameAnalyticsManager analMsg = GameAnalyticsManager.Instance;
-			analMsg.ExtraBonus(GameItem.Type.Coin.ToString(), rewardCoins, 1, 5);
+			GameAnalyticsManager analyticsManager = GameAnalyticsManager.Instance;
+			analyticsManager.ExtraBonus(GameItem.Type.Coin.ToString(), rewardCoins, 1, 5);
 		}
 
 		_nextLevel = false;
@@ -236,7 +236,7 @@ public class GameLogicWin : BaseGameLogic
 					player.RecordUserRatedLevel(playSceneSettings.m_levelName);	// must be called on play ui loaded
 					
 					// set ad free
-					advMsg.SetResumeAdOffNextTime();
+					advManager.SetResumeAdOffNextTime();
 					
 					HtRating.ShowRating();
 					
@@ -250,11 +250,11 @@ public class GameLogicWin : BaseGameLogic
 		if(!noAd)
 		{
 			yield return new WaitForSeconds(0.5f);
-			advMsg.ShowGameAd(1, AdvertisementManager.NgsType.SUCCESS);
+			advManager.ShowGameAd(1, AdvertisementManager.NgsType.SUCCESS);
 
 			if(isSimpleDialog == false)
 			{
-				advMsg.ShowBanner();
+				advManager.ShowBanner();
 			}
 		}
 		
